@@ -1,0 +1,32 @@
+using UnityEngine;
+using System.Collections;
+
+[RequireComponent(typeof(ParticleSystem))]
+public class WFX_AutoDestructShuriken : MonoBehaviour 
+{	
+	public bool OnlyDeactivate;
+	
+	void OnEnable()
+	{
+		// Starts again on every enable, so a reused object is checked again.
+		StartCoroutine ("CheckIfAlive");
+	}
+
+	/// <summary>
+	/// Checks every half second, and IsAlive(true) includes child systems. With OnlyDeactivate set,
+	/// the check ends without destroying the object.
+	/// </summary>
+	IEnumerator CheckIfAlive ()
+	{
+		while(true) 
+		{
+			yield return new WaitForSeconds(0.5f);
+			if(!GetComponent<ParticleSystem>().IsAlive(true))
+			{
+				if(!OnlyDeactivate)
+					GameObject.Destroy(this.gameObject);
+				    break;
+			}
+		}
+	}
+}
