@@ -95,6 +95,7 @@ public class Control : MonoBehaviour, IRewardedVideoAdListener
         audioWalk.clip = RobotWalk;
         audioWalk.loop = true;
         Init();
+        Appodeal.setRewardedVideoCallbacks(this);
 	}
 	/// <summary>
 	/// Restores full health and the HUD. StartMenu.StartGame calls it again, on top of the call

@@ -60,6 +60,7 @@ public class EnemyRespawn : MonoBehaviour
     {
         GameObject GO = Instantiate(MedicPrefab,position,new Quaternion() , transform);
         Medic MC = GO.GetComponent<Medic>();
+        MC.OnDeath += RemoveMedic;
         GO.SetActive(true);
         medicL.Add(MC);
     }
@@ -73,23 +74,23 @@ public class EnemyRespawn : MonoBehaviour
     private void RemoveEnemy(HilPoint enemy)
 	{
 		Enemies.Remove(enemy);
-		// Scores of exactly 5000, 7500 or 20000 match no band, so no replacement spawns.
+		// Each band starts at its lower bound.
 		if (OchivPanel.Instance.Ochiv < 5000)
 		{
 			NeedEnemy = 20;
 			GenerateEnemy(Positions[UnityEngine.Random.Range(0, 7)].position);
 		}
-		if (OchivPanel.Instance.Ochiv > 5000 && OchivPanel.Instance.Ochiv < 7500)
+		if (OchivPanel.Instance.Ochiv >= 5000 && OchivPanel.Instance.Ochiv < 7500)
 		{
 			NeedEnemy = 30;
 			GenerateEnemy(Positions[UnityEngine.Random.Range(0, 15)].position);
 		}
-		if (OchivPanel.Instance.Ochiv >7500 && OchivPanel.Instance.Ochiv < 20000)
+		if (OchivPanel.Instance.Ochiv >= 7500 && OchivPanel.Instance.Ochiv < 20000)
 		{
 			NeedEnemy = 50;
 			GenerateEnemy(Positions[UnityEngine.Random.Range(0, 25)].position);
 		}
-		if (OchivPanel.Instance.Ochiv >20000)
+		if (OchivPanel.Instance.Ochiv >= 20000)
 		{
 			NeedEnemy = 70;
 			GenerateEnemy(Positions[UnityEngine.Random.Range(0, 30)].position);
@@ -114,15 +115,15 @@ public class EnemyRespawn : MonoBehaviour
 			{
 				GenerateEnemy(Positions[UnityEngine.Random.Range(0, 7)].position);
 			}
-			if (OchivPanel.Instance.Ochiv > 5000 && OchivPanel.Instance.Ochiv < 7500)
+			if (OchivPanel.Instance.Ochiv >= 5000 && OchivPanel.Instance.Ochiv < 7500)
 			{
 				GenerateEnemy(Positions[UnityEngine.Random.Range(0, 15)].position);
 			}
-			if (OchivPanel.Instance.Ochiv > 7500 && OchivPanel.Instance.Ochiv < 20000)
+			if (OchivPanel.Instance.Ochiv >= 7500 && OchivPanel.Instance.Ochiv < 20000)
 			{
 				GenerateEnemy(Positions[UnityEngine.Random.Range(0, 25)].position);
 			}
-			if (OchivPanel.Instance.Ochiv > 20000)
+			if (OchivPanel.Instance.Ochiv >= 20000)
 			{
 				GenerateEnemy(Positions[UnityEngine.Random.Range(0, 30)].position);
 			}

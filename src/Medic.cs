@@ -24,9 +24,10 @@ public class Medic : MonoBehaviour
         {
             Test = col.tag;
             Destroy(gameObject);
-            // Pickup restores full health directly, without updating the slider.
-            col.gameObject.GetComponent<Control>().Health = 500;
-            // Nothing shown subscribes to OnDeath, so the medic is not replaced.
+            // Pickup restores full health as NextF does, so the slider follows.
+            Control player = col.gameObject.GetComponent<Control>();
+            player.ReceiveDamage(-500 + player.Health);
+            // EnemyRespawn subscribes to OnDeath, so the medic is replaced.
             if (OnDeath != null)
             OnDeath(this);
         }

@@ -18,8 +18,8 @@ public class Shop : MonoBehaviour
         {
             if (MoneyPanel.Instance.Money >= 2500)
             {
-                // Spending bypasses AddMoney, so neither the text nor PlayerPrefs is updated.
-                MoneyPanel.Instance.Money -= 2500;
+                // Spending goes through AddMoney, so the text and PlayerPrefs follow.
+                MoneyPanel.Instance.AddMoney(-2500);
                 Control.Instance.Weapon = 1;
                 LazerB = true;
             }
@@ -34,7 +34,7 @@ public class Shop : MonoBehaviour
         {
             if (MoneyPanel.Instance.Money >= 5000)
             {
-                MoneyPanel.Instance.Money -= 5000;
+                MoneyPanel.Instance.AddMoney(-5000);
                 Control.Instance.Weapon = 0;
                 RocketB = true;
             }

@@ -14,7 +14,7 @@ public class WFX_AutoDestructShuriken : MonoBehaviour
 
 	/// <summary>
 	/// Checks every half second, and IsAlive(true) includes child systems. With OnlyDeactivate set,
-	/// the check ends without destroying the object.
+	/// it deactivates the object instead of destroying it.
 	/// </summary>
 	IEnumerator CheckIfAlive ()
 	{
@@ -25,7 +25,9 @@ public class WFX_AutoDestructShuriken : MonoBehaviour
 			{
 				if(!OnlyDeactivate)
 					GameObject.Destroy(this.gameObject);
-				    break;
+				else
+					this.gameObject.SetActive(false);
+				break;
 			}
 		}
 	}
