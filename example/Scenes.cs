@@ -42,6 +42,14 @@ public static class Scenes
         return clip;
     }
 
+    // The health of an enemy or a turret, with its bar and the explosion it leaves.
+    static HilPoint Target(GameObject go, float health, float barY, GameObject explosion)
+    {
+        var target = go.AddComponent<HilPoint>();
+        (target.Health, target.HPTextY, target.Exsploise) = (health, barY, explosion);
+        return target;
+    }
+
     static GameObject Shot(string name)
     {
         var shot = Prefab(Make(name));
@@ -99,7 +107,7 @@ public static class Scenes
 
         var enemy = Prefab(Make("Enemy", tag: "Enemy"));
         var ai = enemy.AddComponent<Enemy>();
-        var health = enemy.AddComponent<HilPoint>();
+        var health = Target(enemy, 200, 100, explosion);
         var enemyAnimation = enemy.AddComponent<Animation>();
         ai.Move = Clip(enemyAnimation, "Move");
         health.Dead = Clip(enemyAnimation, "Dead");
@@ -109,9 +117,6 @@ public static class Scenes
         ai.ShootDirection = Make("ShootDirection", enemy, 0, 40, 50).transform;
         ai.FireBall = fire;
         ai.TimeToShoot = 4;
-        health.Health = 200;
-        health.Exsploise = explosion;
-        health.HPTextY = 100;
 
         var medic = Prefab(Make("Medic"));
         medic.AddComponent<Medic>();
@@ -139,16 +144,13 @@ public static class Scenes
 
         var turret = Make("Turret", null, 0, 0, 1800, "Turel");
         var gun = turret.AddComponent<Turel>();
-        var turretHealth = turret.AddComponent<HilPoint>();
+        Target(turret, 300, 150, explosion);
         gun.UP = Clip(turret.AddComponent<Animation>(), "UP");
         Box(turret, 80, 120, 80);
         gun.TurelGUn = Make("Gun", turret, 0, 100, 0);
         gun.ShootDirection = Make("ShootDirection", turret, 0, 60, 60).transform;
         gun.FireBall = fire;
         gun.TimeToShoot = 3;
-        turretHealth.Health = 300;
-        turretHealth.Exsploise = explosion;
-        turretHealth.HPTextY = 150;
 
         var zones = Make("ZoneManager").AddComponent<ZoneMeneger>();
         zones.gameObject.AddComponent<AudioSource>();
