@@ -111,21 +111,23 @@ namespace UnityEngine
 
         internal bool Overlaps(Collider o)
         {
+            Vector3 min = Min, max = Max, otherMin = o.Min, otherMax = o.Max;
             for (int i = 0; i < 3; i++)
-                if (Min[i] >= o.Max[i] || o.Min[i] >= Max[i]) return false;
+                if (min[i] >= otherMax[i] || otherMin[i] >= max[i]) return false;
             return true;
         }
 
         public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
         {
             hit = default;
+            Vector3 min = Min, max = Max;
             float near = 0, far = maxDistance;
             int axis = -1;
             for (int i = 0; i < 3; i++)
             {
                 float o = ray.origin[i], d = ray.direction[i];
-                if (MathF.Abs(d) < 1e-9f) { if (o < Min[i] || o > Max[i]) return false; continue; }
-                float t1 = (Min[i] - o) / d, t2 = (Max[i] - o) / d;
+                if (MathF.Abs(d) < 1e-9f) { if (o < min[i] || o > max[i]) return false; continue; }
+                float t1 = (min[i] - o) / d, t2 = (max[i] - o) / d;
                 if (t1 > t2) (t1, t2) = (t2, t1);
                 if (t1 > near) { near = t1; axis = i; }
                 far = MathF.Min(far, t2);
@@ -153,8 +155,9 @@ namespace UnityEngine
         {
             hit = default;
             bool found = false;
+            var ray = new Ray(origin, direction);
             foreach (Collider c in Colliders())
-                if (c.Raycast(new Ray(origin, direction), out RaycastHit h, maxDistance) && (!found || h.distance < hit.distance))
+                if (c.Raycast(ray, out RaycastHit h, maxDistance) && (!found || h.distance < hit.distance))
                     (hit, found) = (h, true);
             return found;
         }

@@ -78,7 +78,7 @@ namespace UnityEngine
             GUI.drawn.Clear();
             foreach (MonoBehaviour b in Live<MonoBehaviour>())
                 if (b.enabled) b.Send("OnGUI");
-            foreach (GameObject go in doomed.ToList())
+            foreach (GameObject go in doomed)
                 foreach (Transform t in go.transform.Hierarchy())
                 {
                     t.gameObject.destroyed = true;
