@@ -32,11 +32,11 @@ public static class Game
         int frames = 1;
         switch (w.FirstOrDefault())
         {
-            case "wait": frames = (int)Math.Round(float.Parse(w[1], CultureInfo.InvariantCulture) / Frame); break;
+            case "wait": frames = (int)Math.Round(Number(w[1]) / Frame); break;
             case "press": Input.Press(Enum.Parse<KeyCode>(w[1], true)); break;
             case "release": Input.Release(Enum.Parse<KeyCode>(w[1], true)); break;
-            case "axis": CrossPlatformInputManager.SetAxis(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); break;
-            case "click": Engine.Click(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture)); break;
+            case "axis": CrossPlatformInputManager.SetAxis(w[1], Number(w[2])); break;
+            case "click": Engine.Click(Number(w[1]), Number(w[2])); break;
             case "button":
                 string error = Button(w[1], w[2], w.ElementAtOrDefault(3));
                 if (error != null) return error;
@@ -46,6 +46,8 @@ public static class Game
         for (int i = 0; i < frames; i++) Engine.Step(Frame);
         return Status();
     }
+
+    static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
 
     // A UI button: the public method of a component of the active object with that name.
     static string Button(string objectName, string method, string argument)
