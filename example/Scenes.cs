@@ -86,6 +86,7 @@ public static class Scenes
         control.Fyite = Clip(animation, "Fyite");
         control.Converting = Clip(animation, "Converting");
         player.AddComponent<AudioSource>();
+        (control.GameSoundtrek, control.RobotWalk) = (new AudioClip { name = "Soundtrack" }, new AudioClip { name = "Walk" });
         Box(player, 40, 100, 40);
         control.RobotO = Make("Robot", player);
         control.CarO = Hidden(Make("Car", player));

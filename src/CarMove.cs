@@ -62,12 +62,13 @@ public class CarMove : MonoBehaviour
         float pathLength = Vector3.Distance(startPosition, endPosition);
         float totalTimeForPath = pathLength / speed;
         float currentTimeOnPath = Time.time - lastWaypointSwitchTime;
-        // Lerp clamps t at 1, so the position lands exactly on endPosition and the Equals check
-        // below fires. A 10-unit leg at speed 1 takes 10 s.
-        gameObject.transform.position = Vector3.Lerp(startPosition, endPosition, currentTimeOnPath / totalTimeForPath);
+        // Lerp clamps t at 1, and the leg ends when its time is up, as rounding can keep the
+        // position a hair off endPosition. A zero-length leg ends at once. A 10-unit leg at speed
+        // 1 takes 10 s.
+        gameObject.transform.position = Vector3.Lerp(startPosition, endPosition, pathLength > 0 ? currentTimeOnPath / totalTimeForPath : 1);
         /// end move animation ..
         //to refresh path 
-        if (gameObject.transform.position.Equals(endPosition))
+        if (currentTimeOnPath >= totalTimeForPath)
         {
             relod();
         }

@@ -90,8 +90,8 @@ public class Control : MonoBehaviour, IRewardedVideoAdListener
         audio.clip = GameSoundtrek;
         audio.loop = true;
         audio.Play();
-        // This is the same AudioSource as audio, so setting its clip replaces the soundtrack clip.
-        audioWalk = GetComponent<AudioSource>();
+        // The walk sound gets its own AudioSource, so it neither replaces nor stops the soundtrack.
+        audioWalk = gameObject.AddComponent<AudioSource>();
         audioWalk.clip = RobotWalk;
         audioWalk.loop = true;
         Init();
@@ -160,6 +160,7 @@ public class Control : MonoBehaviour, IRewardedVideoAdListener
 				transform.Translate(Vector3.forward * Time.deltaTime*100f);
 
 			} else {
+				audioWalk.Stop();
 				gameObject.GetComponent<Animation>()[Stance.name].speed = 0.0001f;
 				}
 			if (Horintal > 0.1f) {

@@ -73,7 +73,7 @@ public class ControlOld : MonoBehaviour {
         audio.Play();
 
 
-        audioWalk = GetComponent<AudioSource>();
+        audioWalk = gameObject.AddComponent<AudioSource>();
         audioWalk.clip = RobotWalk;
         audioWalk.loop = true ;
     }
@@ -238,13 +238,13 @@ public class ControlOld : MonoBehaviour {
         // FireB comes from FireF, and the projectile spawns at PushO with the body's rotation.
         if (FireB == true)
         {
-            // A standing shot cleared RobotB in FireF, so it is restored here.
+            // A standing shot cleared RobotB in FireF, so it is restored here unless in car mode.
             if (Vertical == 0 )
             {
                 //sound 
                 audio.PlayOneShot(RobotShout);
                 FireB = false ;
-                RobotB = true;
+                RobotB = !CarB;
                 Instantiate(FireBAll, PushO.transform.position, gameObject.transform.rotation);
             }
 

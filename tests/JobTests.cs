@@ -40,6 +40,9 @@ public class JobTests : Play
         Near(100, Player.transform.position.z - z, 0.5f);
         Run("axis Vertical 0", "axis Horizontal 1", "wait 0.5", "axis Horizontal 0");
         Assert.True(Player.transform.forward.x > 0.99f);
+        AudioSource[] sources = Player.gameObject.GetComponents<AudioSource>();
+        Assert.Contains(sources, s => s.clip == Player.GameSoundtrek && s.isPlaying);
+        Assert.DoesNotContain(sources, s => s.clip == Player.RobotWalk && s.isPlaying);
         Run("press Space");
         Assert.True(Until(() => Player.transform.position.y >= 120, 1));
         Assert.True(Until(() => !Player.isJump, 1));
@@ -188,9 +191,13 @@ public class JobTests : Play
     [Fact]
     public void CarsDriveStraightLegsBetweenWaypoints()
     {
-        Open(1);
+        Open(1, 8); // a seed where a car's first leg starts on its target
+        Engine.Step(1 / 60f);
+        Assert.DoesNotContain(Respawn.Cars, c => float.IsNaN(c.transform.position.x));
         Run("wait 0.1");
         CarMove car = Respawn.Cars[0];
+        // Off the whole units, the end of some legs is rounded.
+        foreach (GameObject point in car.waypoints) point.transform.position += new Vector3(0.3f, 0, 0);
         (int from, int to) = (car.oldWaypoint, car.currentWaypoint);
         int legs = 0;
         for (int i = 0; i < 1200; i++)
@@ -200,14 +207,14 @@ public class JobTests : Play
             if ((from, to) != (car.oldWaypoint, car.currentWaypoint))
             {
                 Assert.Equal(to, car.oldWaypoint);
-                Assert.True(p == a);
+                Near(0, Vector3.Distance(p, a));
                 Assert.NotEqual(car.oldpoint, car.currentWaypoint);
                 (from, to) = (car.oldWaypoint, car.currentWaypoint);
                 legs++;
             }
             Near(Vector3.Distance(a, b), Vector3.Distance(a, p) + Vector3.Distance(p, b), 0.5f);
         }
-        Assert.True(legs >= 2);
+        Assert.True(legs >= 3);
     }
 
     [Fact]

@@ -14,13 +14,13 @@ public abstract class Play
 {
     protected readonly StringWriter ads = new StringWriter();
 
-    protected void Open(int scene)
+    protected void Open(int scene, int seed = 7)
     {
         Console.SetOut(ads);
         Time.timeScale = 1;
         CrossPlatformInputManager.SetAxis("Horizontal", 0);
         CrossPlatformInputManager.SetAxis("Vertical", 0);
-        UnityEngine.Random.InitState(7);
+        UnityEngine.Random.InitState(seed);
         PlayerPrefs.DeleteAll();
         typeof(Appodeal).GetField("client", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Game.Open(scene);
