@@ -58,7 +58,7 @@ public class Control : MonoBehaviour, IRewardedVideoAdListener
 		if (Health<=0) {
             // With a loaded ad the game pauses and the revive screen is shown. Otherwise an
             // interstitial is shown and the game restarts at scene 0.
-            if (Appodeal.isLoaded(128))
+            if (Appodeal.isLoaded(Appodeal.REWARDED_VIDEO))
             {
                 Time.timeScale = 0;
                 GUI.SetActive(false);
