@@ -319,7 +319,7 @@ public class ControlOld : MonoBehaviour {
         else
         {
           GetComponent<Animation>()[Converting.name].speed = -1;
-           GetComponent<Animation>()[Converting.name].time = GetComponent<Animation>()[Converting.name].length - 0f ;
+           GetComponent<Animation>()[Converting.name].time = GetComponent<Animation>()[Converting.name].length;
             GetComponent<Animation>()[Converting.name].wrapMode = WrapMode.Once;
             gameObject.GetComponent<Animation>().Play(Converting.name);
             CarO.SetActive(false);

@@ -61,8 +61,7 @@ public class Turel : MonoBehaviour {
 				// Fires at 0.5 rather than 0, so with TimeToShoot at 3 the turret shoots every 2.5
 				// seconds.
 				if (DeltaTime <= 0.5f) {
-					GameObject FB = (GameObject)
-						Instantiate (FireBall, ShootDirection.position, gameObject.transform.rotation);
+					GameObject FB = Instantiate (FireBall, ShootDirection.position, gameObject.transform.rotation);
 					                                   
 					// Aims 30 units above the player's pivot.
 					FB.transform.forward

@@ -11,7 +11,7 @@ public class WFX_ParticleMeshBillboard : MonoBehaviour {
 	void Awake () {
 		// Works on a copy, so per-frame vertex changes never rewrite the renderer's shared mesh
 		// asset.
-		mesh = GameObject.Instantiate (GetComponent<ParticleSystemRenderer>().mesh) as Mesh;
+		mesh = GameObject.Instantiate (GetComponent<ParticleSystemRenderer>().mesh);
 		GetComponent<ParticleSystemRenderer>().mesh = mesh;
 		// Keeps the original vertices, so each frame rebuilds from them and not from the already
 		// rotated mesh.
