@@ -53,7 +53,7 @@ public class Turel : MonoBehaviour {
 				 for (int i = 0;i < GameObject.Find("EnemyManager").GetComponent<EnemyRespawn>().Enemies.Count;i++){GameObject EnemyL = GameObject.Find("EnemyManager").GetComponent<EnemyRespawn>().Enemies[i].gameObject;
 					if (Vector3.Distance (EnemyL.transform.position, transform.position) < 2000){
 						EnemyL.GetComponent<Enemy>().AtackB= true;}else{EnemyL.GetComponent<Enemy>().AtackB = true;}}		
-				transform.LookAt (Player.transform, new Vector3 (0, 1, 0) * Time.deltaTime);	
+				transform.LookAt (Player.transform, Vector3.up * Time.deltaTime);	
 			}
 			if (Vector3.Distance (Player.transform.position, transform.position) < 1500) {
 				DeltaTime -= Time.deltaTime;
