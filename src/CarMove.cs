@@ -81,7 +81,7 @@ public class CarMove : MonoBehaviour
         oldpoint = oldWaypoint;
         oldWaypoint = currentWaypoint;
         currentWaypoint = 0;
-        int Find = 0;
+        int blockedPicks = 0;
         do
         {
             currentWaypoint = Random.Range(0, 21);
@@ -96,10 +96,10 @@ public class CarMove : MonoBehaviour
                 }
                 else
                 {
-                    Find++;
+                    blockedPicks++;
                     // After 201 blocked picks, it takes the index after oldpoint without testing
                     // it, wrapping 20 to 0.
-                    if (Find > 200)
+                    if (blockedPicks > 200)
                     {
                         currentWaypoint = (oldpoint + 1) % waypoints.Length;
                         break;
@@ -109,7 +109,7 @@ public class CarMove : MonoBehaviour
 
         }
         while (currentWaypoint == oldpoint || Physics.Raycast(gameObject.transform.position, (waypoints[currentWaypoint].transform.position - transform.position) / 10, out hit, (waypoints[currentWaypoint].transform.position - transform.position).magnitude));
-        Find = 0;
+        blockedPicks = 0;
 
         Next = false;
         MinDis = 0;

@@ -72,11 +72,11 @@ public class Enemy : MonoBehaviour
 					if (!Physics.Raycast (gameObject.transform.position, (Player.transform.position - transform.position)/10, out hit, (Player.transform.position - transform.position).magnitude -100))
 				{
 					transform.LookAt (Player.transform);
-					GameObject i =	Instantiate (FireBall, ShootDirection.position, gameObject.transform.rotation);
+					GameObject FB =	Instantiate (FireBall, ShootDirection.position, gameObject.transform.rotation);
 					// Aims 30 units above the player's origin.
-					i.transform.forward = (Player.transform.position + new Vector3(0,30,0) - ShootDirection.position).normalized;
+					FB.transform.forward = (Player.transform.position + new Vector3(0,30,0) - ShootDirection.position).normalized;
 					// WhoS = 1 marks the shot as an enemy's, so it cannot hurt other enemies.
-					i.GetComponent<Fire>().WhoS = 1;
+					FB.GetComponent<Fire>().WhoS = 1;
 					DeltaTime = TimeToShoot;
 					}
 				}
