@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job of the game, played through the example's scenes and commands.
-public class JobTests : Play
+// One test for each thing the game does, played through the example's scenes and commands.
+public class GameTests : Play
 {
     [Fact]
     public void MenuStartsTheAdsAndPlayOpensTheCity()
